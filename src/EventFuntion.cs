@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Handlers receive an untyped payload and must cast it themselves.
+/// </summary>
+public delegate void EventFuntion<T>( T obj);

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class UIPanelInfo:ISerializationCallbackReceiver
+{
+    [NonSerialized]
+    public UIPanelType planeType;
+    public string planeTypeString;
+    public string path;
+
+    public void OnAfterDeserialize()
+    {
+        // Throws if the string is not an enum member name; the match is case-sensitive.
+        UIPanelType enumtype = (UIPanelType)Enum.Parse(typeof(UIPanelType),planeTypeString);
+
+        this.planeType = enumtype;
+    }
+
+    public void OnBeforeSerialize()
+    {
+        
+    }
+}
