@@ -22,8 +22,8 @@ public abstract class FSMState
     /// </summary>
     public void AddTransition(Transition trans, StateId id)
     {
-        // None and NullStateId are reserved as "no transition" markers, so they cannot be stored.
-        if (trans == Transition.None || id == StateId.NullStateId)
+        // NullTransition and NullStateId are reserved as "no transition" markers, so they cannot be stored.
+        if (trans == Transition.NullTransition || id == StateId.NullStateId)
         {
             Debug.LogWarning("Transition or id is not exits!!");
             return;

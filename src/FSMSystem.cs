@@ -58,7 +58,7 @@ public class FSMSystem
     /// </summary>
     public void PerformTransition(Transition trans)
     {
-        if (trans == Transition.None)
+        if (trans == Transition.NullTransition)
         {
             Debug.LogError("Perform is error because trans is not exits!");
             return;

@@ -72,9 +72,9 @@ public class PlayerControl : MonoBehaviour
         //通过数据，初始化血量与血量UI
         hp = MaxHp;
         
-        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)TextEvent.PlayerHp, hp);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_HpChange, hp);
         //绑定接受伤害事件
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)EventType.BeAttack, BeAttacked);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_Attack, BeAttacked);
 
     }
     void Update()
@@ -192,7 +192,7 @@ public class PlayerControl : MonoBehaviour
         }
         hp -= (int)damage;
         //通过事件管理机制通知ui血量显示
-        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)TextEvent.PlayerHp, hp);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_HpChange, hp);
         damageaudio.Play();
         if (hp <= 0)
         {
@@ -214,7 +214,7 @@ public class PlayerControl : MonoBehaviour
         {
             hp = MaxHp;
         }
-        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)TextEvent.PlayerHp, hp);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_HpChange, hp);
     }
 
     public void CdReduce()

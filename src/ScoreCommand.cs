@@ -10,11 +10,11 @@ public class ScoreCommand : MonoBehaviour
     {
         scoreview = GetComponent<ScoreView>();
         //捕获到敌人执行获得积分操作绑定
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)TextEvent.UpdateScoreMessageID, UpdateScore);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_UpdateScore, UpdateScore);
         // The shop sends a price here and gets back NotEnough or HaveEnough; on success the price
         // is taken off.
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)TextEvent.Hasgold, IfEnough);
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)TextEvent.Goldsize, GoldSettleOver);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_ScoreIFEnough, IfEnough);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_GoldSettleOver, GoldSettleOver);
         scoremodel = new ScoreModel();
         //通过通存储积分初始化金币数值
         UpdateScore(PlayerPrefs.GetInt("Gold"));
@@ -38,11 +38,11 @@ public class ScoreCommand : MonoBehaviour
         // A price equal to the current gold still counts as enough and brings the score to 0.
         if (gold > scoremodel.Score)
         {
-            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)EventType.NotEnough, 1);
+            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_NotEnough, 1);
         }
         else
         {
-            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)EventType.HaveEnough, 1);
+            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_IsEnough, 1);
             // Made negative so that UpdateScore, which only adds, takes the price away.
             gold *= -1;
             UpdateScore(gold);

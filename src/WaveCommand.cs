@@ -17,13 +17,13 @@ public class WaveCommand : MonoBehaviour
         //通过记录完成的最大波数，初始化无尽记录
         MaxWave = PlayerPrefs.GetInt("maxLevel");
         waveview = GetComponent<WaveView>();
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)TextEvent.SettleOver, SetSettleOver);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_SetSettleOver, SetSettleOver);
         wavemodel = new WaveModel();
         //波数初始化
         wavemodel.Wave = 1;
         //绑定更新波数信息
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)TextEvent.UpdateWaveMessageID, UpdateWave);
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)TextEvent.Addwave, AddWave);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_UpdateWave, UpdateWave);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_AddWave, AddWave);
     }
 
     public void UpdateWave(object temp)
@@ -49,7 +49,7 @@ public class WaveCommand : MonoBehaviour
         //青色模块被强化 满血时波数每增加一波获得10*wave个金币
         if (Player.GoldAdd == true && Player.hp == Player.MaxHp)
         {
-            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)TextEvent.UpdateScoreMessageID, wavemodel.Wave * 10);
+            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_UpdateScore, wavemodel.Wave * 10);
         }
         waveview.UpdateWave(wavemodel.Wave);
     }
