@@ -54,7 +54,7 @@ public class EventDelegate
     /// A widget takes clicks while its object is active, its component enabled and its collider, if
     /// it has one, enabled.
     /// </summary>
-    internal static bool Clickable(MonoBehaviour widget)
+    public static bool Clickable(MonoBehaviour widget)
     {
         Collider collider = widget.GetComponent<Collider>();
         return widget.enabled && widget.gameObject.activeInHierarchy && (collider == null || collider.enabled);

@@ -44,7 +44,7 @@ namespace UnityEngine
         /// <summary>
         /// Set by Application.Quit.
         /// </summary>
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
 
         /// <summary>
         /// A scene is a builder that makes its objects; they all exist before any Awake runs.
@@ -542,7 +542,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && !(value is Delegate) && type.Assembly != typeof(object).Assembly)
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !(value is Delegate) && type.Assembly != typeof(object).Assembly)
             {
                 object copy = RuntimeHelpers.GetUninitializedObject(type);
                 map[value] = copy;
