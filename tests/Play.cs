@@ -43,11 +43,12 @@ public static class Play
     }
 
     /// <summary>
-    /// Plays frames until the scene is loaded and has started.
+    /// Plays frames until the scene is loaded anew and has started.
     /// </summary>
     public static void Reach(string scene)
     {
-        Assert.True(Until(() => Engine.Scene == scene, 3f), "no switch to " + scene);
+        GameObject root = GameObject.Find("UI Root");
+        Assert.True(Until(() => Engine.Scene == scene && GameObject.Find("UI Root") != root, 3f), "no switch to " + scene);
         Engine.Frame(Game.FrameTime);
     }
 
