@@ -122,6 +122,7 @@ public class GameManager : MonoBehaviour {
     {
         GameObject temp = Instantiate(winUI) as GameObject;
         temp.transform.SetParent(Uitransform, false);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
     }
 
     public void SetSettleOver()
