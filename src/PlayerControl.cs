@@ -122,12 +122,13 @@ public class PlayerControl : MonoBehaviour
                 {
                     perfeb = hit.collider.gameObject;
                     eControl = perfeb.GetComponent<EnemyControl>();
-                    // Hard enemies are not caught; a tap does 0.2 damage straight away and no
-                    // swipe is tracked.
+                    // Hard enemies are not caught; a tap does 0.2 damage straight away and only
+                    // the swipe's start is kept.
                     if (eControl.mType == EnemyType.hard)
                     {
                         //区别攻击模式
                         eControl.Damage(0, 0.2f);
+                        mouseStartPos = Input.GetTouch(0).position;
                         return;
                     }
                     else

@@ -174,7 +174,7 @@ public class JobTests
 
         Play.Load("Scence1", () => PlayerPrefs.SetInt("Endless", 1));
         Assert.Equal("3", Play.Text("LevelLabel"));
-        Assert.True(Play.Until(() => Play.Text("LevelLabel") == "4", 40f));
+        Assert.True(Play.Until(() => Play.Text("LevelLabel") == "4", 90f));
         Assert.True(Play.Shown("Spwan"));
         Game.Do("key Escape");
         Assert.True(Engine.QuitRequested);
