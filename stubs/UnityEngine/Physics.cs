@@ -12,19 +12,18 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         internal bool Contains(Vector3 point)
         {
-            Vector3 c = transform.position + center;
+            Vector3 c = transform.position;
             return Math.Abs(point.x - c.x) <= size.x / 2f && Math.Abs(point.y - c.y) <= size.y / 2f;
         }
 
         internal bool Overlaps(BoxCollider other)
         {
-            Vector3 a = transform.position + center;
-            Vector3 b = other.transform.position + other.center;
+            Vector3 a = transform.position;
+            Vector3 b = other.transform.position;
             return Math.Abs(a.x - b.x) < (size.x + other.size.x) / 2f && Math.Abs(a.y - b.y) < (size.y + other.size.y) / 2f;
         }
     }
@@ -199,9 +198,7 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
         Ended,
-        Canceled,
     }
 
     public enum KeyCode

@@ -149,7 +149,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { Set(name, value); }
         public void SetInteger(string name, int value) { Set(name, value); }
-        public int GetInteger(string name) { return parameters != null && parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 
         private void Set(string name, object value)
         {
