@@ -55,6 +55,8 @@ public class RuleTests
     public void HardEnemiesTakeATapAndGrowAndEnemiesAtTheCastleHurtItAndGoBack()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 1));
+        GameManager.instance.Spwan.SetActive(false);
+        PlayerControl castle = Play.Find<PlayerControl>("Castle");
         EnemyControl hard = pool.instance.Get("HardEnemy", new Vector3(2f, -3f, -1f), Quaternion.identity).GetComponent<EnemyControl>();
         Engine.Frame(Game.FrameTime);
         Vector3 p = hard.transform.position;
@@ -64,12 +66,15 @@ public class RuleTests
         Game.Wait(20f);
         Assert.Equal(5f, hard.MaxHp);
 
-        EnemyControl easy = pool.instance.Get("EasyEnemy", new Vector3(-5f, -4f, -1f), Quaternion.identity).GetComponent<EnemyControl>();
-        int hp = Play.Find<PlayerControl>("Castle").hp;
-        easy.Hp = 0.5f;
-        Assert.True(Play.Until(() => !easy.gameObject.activeSelf, 2f));
-        Assert.Equal(hp - 1, Play.Find<PlayerControl>("Castle").hp);
-        Assert.Equal(easy.MaxHp, easy.Hp);
+        // At the castle a hard enemy hurts it by 3, another by 1, and each goes back at full Hp.
+        foreach (string name in new[] { "HardEnemy", "EasyEnemy" })
+        {
+            EnemyControl enemy = pool.instance.Get(name, new Vector3(-5f, -4f, -1f), Quaternion.identity).GetComponent<EnemyControl>();
+            enemy.Hp = 0.5f;
+            Assert.True(Play.Until(() => !enemy.gameObject.activeSelf, 2f));
+            Assert.Equal(enemy.MaxHp, enemy.Hp);
+        }
+        Assert.Equal(26, castle.hp);
     }
 
     [Fact]
