@@ -22,7 +22,7 @@ public abstract class FSMState
     /// </summary>
     public void AddTransition(Transition trans, StateId id)
     {
-        // NullTransition and NullStateId are reserved as "no transition" markers, so they cannot be stored.
+        // NullTransition and NullStateId mark "no transition", so they cannot be stored.
         if (trans == Transition.NullTransition || id == StateId.NullStateId)
         {
             Debug.LogWarning("Transition or id is not exits!!");

@@ -341,7 +341,7 @@ namespace UnityEngine
         /// Calls a message method, private or public, declared on the component's class or its bases;
         /// an exception is logged and the frame goes on, as in Unity.
         /// </summary>
-        public static void Send(Component c, string message, params object[] args)
+        internal static void Send(Component c, string message, params object[] args)
         {
             MethodInfo method = Find(c.GetType(), message);
             if (method == null)
