@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: objects, components and the scene hierarchy.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
