@@ -127,7 +127,8 @@ public static class Scenes
         player.Grade = "";
         castle.AddComponent<SpriteRenderer>();
         castle.AddComponent<AudioSource>();
-        castle.AddComponent<BoxCollider>().size = new Vector3(2f, 4f, 1f);
+        // The castle stands from the ground up to y 3, where flung enemies fly, with its stone on top.
+        castle.AddComponent<BoxCollider>().size = new Vector3(2f, 13f, 1f);
         player.JG = Make("JG", castle.transform, 1.5f, 0f);
         player.JG.SetActive(false);
         player.Battey = Turret<BatteryScript>("Weapon", castle.transform, 2f, 0f, "Shell");
@@ -239,7 +240,9 @@ public static class Scenes
             control.mType = type;
             control.MaxHp = hp;
             control.Hp = hp;
-            enemy.AddComponent<Rigidbody>().useGravity = false;
+            Rigidbody body = enemy.AddComponent<Rigidbody>();
+            body.useGravity = false;
+            body.mass = 10f;
             enemy.AddComponent<BoxCollider>().isTrigger = true;
             enemy.AddComponent<AudioSource>();
             enemy.AddComponent<Animator>();

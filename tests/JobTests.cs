@@ -201,17 +201,14 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_ANormalEnemyIsFlungFliesThenDiesAndGoesBackToThePool()
+    public void J12_FlungEnemiesDieWhenSwipedDownOrFlyOnToTheCastleAndTheLevelEnds()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 2));
-        Assert.True(Play.Until(() => Play.Enemies().Any(e => e.mType == EnemyType.normal), 5f));
-        EnemyControl enemy = Play.Enemies().First(e => e.mType == EnemyType.normal);
-        Vector3 p = enemy.transform.position;
-        Game.Do($"swipe {p.x} {p.y} {p.x} {p.y + 2f}");
+        EnemyControl enemy = Fling();
         Assert.Equal(0f, enemy.Hp);
         Assert.Equal(StateId.Fly, enemy.fsm.CurrentState.ID);
-        Game.Wait(1f);
-        p = enemy.transform.position;
+        Game.Wait(4f);
+        Vector3 p = enemy.transform.position;
         Assert.Equal(3f, p.y, 1);
 
         Game.Do($"swipe {p.x} {p.y} {p.x} {p.y - 2f}");
@@ -221,6 +218,28 @@ public class JobTests
         Assert.True(Play.Until(() => !enemy.gameObject.activeSelf, 4f));
         Assert.Contains(enemy.gameObject, pool.dic["NormalEnemy(Clone)"].Cast<GameObject>());
         Assert.Equal(enemy.MaxHp, enemy.Hp);
+
+        // Left alone, a flung enemy flies left to the castle, hurts it and goes back to the pool.
+        PlayerControl castle = Play.Find<PlayerControl>("Castle");
+        enemy = Fling();
+        int hp = 0;
+        Assert.True(Play.Until(() => { bool gone = !enemy.gameObject.activeSelf; hp = gone ? hp : castle.hp; return gone; }, 25f));
+        Assert.True(castle.hp < hp);
+        Assert.True(enemy.transform.position.x < -5.9f && enemy.transform.position.y > 2.5f);
+        Assert.Equal(enemy.MaxHp, enemy.Hp);
+        Assert.True(Play.Until(() => Play.Shown("SettlePanel(Clone)"), 15f));
+    }
+
+    /// <summary>
+    /// Swipes up the next normal enemy that runs, which flings it.
+    /// </summary>
+    private static EnemyControl Fling()
+    {
+        Assert.True(Play.Until(() => Play.Enemies().Any(e => e.mType == EnemyType.normal && e.fsm.CurrentState.ID == StateId.Run), 5f));
+        EnemyControl enemy = Play.Enemies().First(e => e.mType == EnemyType.normal && e.fsm.CurrentState.ID == StateId.Run);
+        Vector3 p = enemy.transform.position;
+        Game.Do($"swipe {p.x} {p.y} {p.x} {p.y + 2f}");
+        return enemy;
     }
 
     [Fact]

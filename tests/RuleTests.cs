@@ -63,17 +63,17 @@ public class RuleTests
         Game.Do($"tap {p.x} {p.y}");
         Assert.Equal(2.8f, hard.Hp, 3);
         Assert.False(hard.IsCatch);
-        Game.Wait(20f);
-        Assert.Equal(5f, hard.MaxHp);
 
-        // At the castle a hard enemy hurts it by 3, another by 1, and each goes back at full Hp.
-        foreach (string name in new[] { "HardEnemy", "EasyEnemy" })
-        {
-            EnemyControl enemy = pool.instance.Get(name, new Vector3(-5f, -4f, -1f), Quaternion.identity).GetComponent<EnemyControl>();
-            enemy.Hp = 0.5f;
-            Assert.True(Play.Until(() => !enemy.gameObject.activeSelf, 2f));
-            Assert.Equal(enemy.MaxHp, enemy.Hp);
-        }
+        // Hit and left alive, a hard enemy still reaches the castle, hurts it by 3 and goes back
+        // at full Hp; another enemy hurts it by 1.
+        Assert.True(Play.Until(() => !hard.gameObject.activeSelf, 12f));
+        Assert.Equal(3f, hard.Hp);
+        Assert.Equal(27, castle.hp);
+        Assert.True(Play.Until(() => hard.MaxHp == 5f, 12f));
+        EnemyControl easy = pool.instance.Get("EasyEnemy", new Vector3(-5f, -4f, -1f), Quaternion.identity).GetComponent<EnemyControl>();
+        easy.Hp = 0.5f;
+        Assert.True(Play.Until(() => !easy.gameObject.activeSelf, 2f));
+        Assert.Equal(1f, easy.Hp);
         Assert.Equal(26, castle.hp);
     }
 

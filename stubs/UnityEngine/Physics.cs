@@ -29,13 +29,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Mass 1; a force is applied over one 0.02 s step, as Unity's default force mode does.
+    /// A force is applied over one 0.02 s step and divided by the mass, as Unity's default force mode does.
     /// </summary>
     public class Rigidbody : Component
     {
         private bool kinematic;
 
         public bool useGravity = true;
+        public float mass = 1f;
         public float drag;
         public Vector3 velocity;
 
@@ -54,7 +55,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force)
         {
-            velocity += force * 0.02f;
+            velocity += force * 0.02f / mass;
         }
 
         public void AddForce(float x, float y, float z)
