@@ -103,8 +103,9 @@ public class GameManager : MonoBehaviour {
     {
         enemy = GameObject.FindGameObjectsWithTag("enemy");
         // With no object tagged "enemy" left, normal mode settles the level, while endless mode
-        // raises event 5 and returns to Run.
-        if (enemy.Length == 0)
+        // raises event 5 and returns to Run. A state already asked for this frame, such as the
+        // defeat from the last enemy's hit, is kept.
+        if (enemy.Length == 0 && StateMechine.GetSingle().mNextState == null)
         {
             if (Endless == 0)
             {

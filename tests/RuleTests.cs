@@ -111,6 +111,20 @@ public class RuleTests
     }
 
     [Fact]
+    public void DefeatWinsWhenTheLastEnemyOfABreakTakesTheLastHp()
+    {
+        Play.Load("Scence1", () => PlayerPrefs.SetInt("Endless", 1));
+        GameManager.instance.stateUpdate(false);
+        Engine.Frame(Game.FrameTime);
+        Play.Find<PlayerControl>("Castle").hp = 1;
+        pool.instance.Get("EasyEnemy", new Vector3(-6.5f, -4f, -1f), Quaternion.identity);
+        Game.Wait(0.1f);
+        Assert.True(Play.Shown("DeathPanel(Clone)"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(2, PlayerPrefs.GetInt("maxLevel"));
+    }
+
+    [Fact]
     public void TurretTalentsDoubleTheShotKillTitansAndGuideTheStone()
     {
         Play.Load("Scence1", () =>
