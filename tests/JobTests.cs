@@ -222,8 +222,16 @@ public class JobTests
         // Left alone, a flung enemy flies left to the castle, hurts it and goes back to the pool.
         PlayerControl castle = Play.Find<PlayerControl>("Castle");
         enemy = Fling();
-        int hp = 0;
-        Assert.True(Play.Until(() => { bool gone = !enemy.gameObject.activeSelf; hp = gone ? hp : castle.hp; return gone; }, 25f));
+        int hp = castle.hp;
+        Assert.True(Play.Until(() =>
+        {
+            if (enemy.gameObject.activeSelf)
+            {
+                hp = castle.hp;
+            }
+            return !enemy.gameObject.activeSelf;
+        }, 25f));
+        // In the frame it went back, the castle lost hp.
         Assert.True(castle.hp < hp);
         Assert.True(enemy.transform.position.x < -5.9f && enemy.transform.position.y > 2.5f);
         Assert.Equal(enemy.MaxHp, enemy.Hp);
@@ -235,8 +243,8 @@ public class JobTests
     /// </summary>
     private static EnemyControl Fling()
     {
-        Assert.True(Play.Until(() => Play.Enemies().Any(e => e.mType == EnemyType.normal && e.fsm.CurrentState.ID == StateId.Run), 5f));
-        EnemyControl enemy = Play.Enemies().First(e => e.mType == EnemyType.normal && e.fsm.CurrentState.ID == StateId.Run);
+        EnemyControl enemy = null;
+        Assert.True(Play.Until(() => (enemy = Play.Enemies().FirstOrDefault(e => e.mType == EnemyType.normal && e.fsm.CurrentState.ID == StateId.Run)) != null, 5f));
         Vector3 p = enemy.transform.position;
         Game.Do($"swipe {p.x} {p.y} {p.x} {p.y + 2f}");
         return enemy;

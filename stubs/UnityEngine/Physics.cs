@@ -29,7 +29,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A force is applied over one 0.02 s step and divided by the mass, as Unity's default force mode does.
+    /// A force is applied over one 0.02 s step and divided by the mass, as Unity's default force
+    /// mode does.
     /// </summary>
     public class Rigidbody : Component
     {
