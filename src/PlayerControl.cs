@@ -180,6 +180,8 @@ public class PlayerControl : MonoBehaviour
                 }
             }
             eControl.IsCatch = false;
+            // The touch is over: a later touch that hits no enemy must not reuse this one.
+            eControl = null;
         }
 
     }

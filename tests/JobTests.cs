@@ -204,7 +204,11 @@ public class JobTests
     public void J12_FlungEnemiesDieWhenSwipedDownOrFlyOnToTheCastleAndTheLevelEnds()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 2));
-        EnemyControl enemy = Fling();
+        // A tap on the empty sky leaves alone the enemy that an earlier tap caught and let go.
+        EnemyControl enemy = Fling(0f);
+        Game.Do("tap 0 4.5");
+        Assert.Equal(1f, enemy.Hp);
+        enemy = Fling();
         Assert.Equal(0f, enemy.Hp);
         Assert.Equal(StateId.Fly, enemy.fsm.CurrentState.ID);
         Game.Wait(4f);
@@ -239,14 +243,14 @@ public class JobTests
     }
 
     /// <summary>
-    /// Swipes up the next normal enemy that runs, which flings it.
+    /// Swipes up the next normal enemy that runs, which flings it; with no rise it is caught and let go.
     /// </summary>
-    private static EnemyControl Fling()
+    private static EnemyControl Fling(float rise = 2f)
     {
         EnemyControl enemy = null;
         Assert.True(Play.Until(() => (enemy = Play.Enemies().FirstOrDefault(e => e.mType == EnemyType.normal && e.fsm.CurrentState.ID == StateId.Run)) != null, 5f));
         Vector3 p = enemy.transform.position;
-        Game.Do($"swipe {p.x} {p.y} {p.x} {p.y + 2f}");
+        Game.Do($"swipe {p.x} {p.y} {p.x} {p.y + rise}");
         return enemy;
     }
 
