@@ -58,4 +58,12 @@ public class ScoreCommand : MonoBehaviour
         // Writes the whole current score, spent gold included, over the saved value.
         PlayerPrefs.SetInt("Gold", scoremodel.Score);
     }
+
+    // The event hub outlives the scene, so the handlers go with this object.
+    void OnDestroy()
+    {
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_UpdateScore, UpdateScore);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_ScoreIFEnough, IfEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_GoldSettleOver, GoldSettleOver);
+    }
 }

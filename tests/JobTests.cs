@@ -141,13 +141,18 @@ public class JobTests
     [Fact]
     public void J8_KillsAddGoldByTypeAndTheSaveEventWritesIt()
     {
-        Play.Load("Scence1", () => PlayerPrefs.SetInt("Gold", 5));
+        Play.Load("Scence0", () => PlayerPrefs.SetInt("Gold", 5));
+        UILabel menuGold = Play.Find<UILabel>("Gold");
+        Game.Click("Level1");
+        Play.Reach("Scence1");
         Assert.Equal("5", Play.Text("Gold"));
         foreach (string name in new[] { "EasyEnemy", "NormalEnemy", "HardEnemy" })
         {
             pool.instance.Get(name, new Vector3(3f, -4f, -1f), Quaternion.identity).GetComponent<EnemyControl>().Damage(0, 5);
         }
         Assert.Equal("11", Play.Text("Gold"));
+        // The menu's gold, gone with its scene, is no longer written.
+        Assert.Equal("5", menuGold.text);
         RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
         Assert.Equal(11, PlayerPrefs.GetInt("Gold"));
     }

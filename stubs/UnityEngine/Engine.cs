@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop that the example drives, with scenes, prefabs,
-// the lifecycle messages, coroutines, InvokeRepeating and end-of-frame destruction.
+// the lifecycle messages, coroutines, InvokeRepeating and end-of-frame destruction with OnDestroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -303,6 +303,10 @@ namespace UnityEngine
                 foreach (Component c in part.components)
                 {
                     Sleep(c);
+                    if (c.awoken)
+                    {
+                        Send(c, "OnDestroy");
+                    }
                     c.repeats.Clear();
                     c.destroyed = true;
                 }
