@@ -50,12 +50,13 @@ public class Spwan : MonoBehaviour
     {
         if (gameObject.name == "hardpool")
         {
-            // If "hardpool" starts at 4 s, it reaches 0 after 10 calls (200 s).
-            spawnTime = spawnTime - 0.4f;
+            // A step off the interval, 0.4 s here and 0.1 s below, stopping at one step so that it
+            // never reaches 0.
+            spawnTime = System.Math.Max(spawnTime - 0.4f, 0.4f);
         }
         else
         {
-            spawnTime = spawnTime - 0.1f;
+            spawnTime = System.Math.Max(spawnTime - 0.1f, 0.1f);
         }
     }
 }

@@ -203,6 +203,14 @@ public class JobTests
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 3));
         Game.Wait(6.5f);
         Assert.Contains(EnemyType.hard, Play.Enemies().Select(e => e.mType));
+
+        // In a long endless game, the castle kept standing, the interval stops at one step instead
+        // of reaching 0.
+        Play.Load("Scence1", () => PlayerPrefs.SetInt("Endless", 1));
+        hard = Play.Find<Spwan>("hardpool");
+        Play.Find<PlayerControl>("Castle").hp = 100000;
+        Game.Wait(301f);
+        Assert.Equal(0.4f, hard.spawnTime, 3);
     }
 
     [Fact]
