@@ -104,10 +104,10 @@ public class EventManger<T>
                     {
                         handles.Remove(tempdel);
                     }
-                    else if (del != null && tempdel.Target == del.Target)
+                    else if (del != null && tempdel.Target == del.Target && tempdel.Method == del.Method)
                     {
-                        // Matched by owner object, not method: only the most recently registered
-                        // handler of del's Target goes, then the scan stops.
+                        // Matched by owner object and method: only the most recent registration of
+                        // del goes, then the scan stops.
                         handles.Remove(tempdel);
                         return;
                     }

@@ -45,7 +45,7 @@ public class RoleEventManagerText : EventManger<System.Object>
     /// </summary>
     public void UnRegisterHandler(int MessageId, EventFuntion<System.Object> del)
     {
-        // Removes by callback owner, as the base method does.
+        // Removes the most recent registration of that callback, as the base method does.
         base.UnRegisterMessageHandler(MessageId, del);
     }
 }

@@ -19,7 +19,7 @@ public class CoreTests
     private static void Static(object value) { staticCalls++; }
 
     [Fact]
-    public void EventHubFiresEachRegistrationAndRemovesByOwner()
+    public void EventHubFiresEachRegistrationAndRemovesTheNamedHandler()
     {
         RoleEventManagerText hub = new RoleEventManagerText();
         Owner owner = new Owner();
@@ -32,15 +32,15 @@ public class CoreTests
         Assert.Equal(1, owner.b);
         Assert.Equal(0, staticCalls);
 
-        // Only the newest handler of that owner goes, whichever of its methods is named.
+        // One registration of the named method goes; the owner's other method stays.
         hub.UnRegisterHandler(1, owner.A);
         hub.NotifyEvent(1, 1);
-        Assert.Equal(4, owner.a);
-        Assert.Equal(1, owner.b);
+        Assert.Equal(3, owner.a);
+        Assert.Equal(2, owner.b);
 
         hub.UnRegisterAllMessageHandle();
         hub.NotifyEvent(1, 1);
-        Assert.Equal(4, owner.a);
+        Assert.Equal(3, owner.a);
     }
 
     private class Probe : state
