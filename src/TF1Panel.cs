@@ -22,7 +22,8 @@ public class TF1Panel : BasePanel
         button  = GetComponentInChildren<UIButton>();
         prefeb = PlayerPrefs.GetString("tf1");
         prefeb = Init(prefeb, skilltree, button);
-        // Handlers for events 11 and 12 set GoldEnough; they are registered on every entry.
+        // Handlers for events 11 and 12 set GoldEnough; they are registered on every entry and
+        // removed on exit.
         RoleEventManagerText.GlobalSingleton().RegisterMessageHandle(11, NoEnough);
         RoleEventManagerText.GlobalSingleton().RegisterMessageHandle(12, IsEnough);
     }
@@ -39,6 +40,8 @@ public class TF1Panel : BasePanel
         // Whatever EndInit returns is saved under "tf1".
         prefeb = EndInit(prefeb, skilltree, button);
         PlayerPrefs.SetString("tf1", prefeb);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(11, NoEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(12, IsEnough);
         this.gameObject.SetActive(false);
     }
 

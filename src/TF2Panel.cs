@@ -44,6 +44,8 @@ public class TF2Panel : BasePanel {
         // The state is rebuilt from the toggles before saving, so changes made while open persist.
         prefeb = EndInit(prefeb, skilltree, button);
         PlayerPrefs.SetString("tf2", prefeb);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(11, NoEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(12, IsEnough);
 
         gameObject.SetActive(false);
     }

@@ -47,6 +47,8 @@ public class TF3Panel : BasePanel {
         // without OnExit.
         prefeb = EndInit(prefeb, skilltree, button);//保存天赋树控件自身数据
         PlayerPrefs.SetString("tf3", prefeb);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_NotEnough, new EventFuntion<object>(NoEnough));
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_IsEnough, new EventFuntion<object>(IsEnough));
 
         gameObject.SetActive(false);
     }
