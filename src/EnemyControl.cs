@@ -35,6 +35,9 @@ public class EnemyControl : MonoBehaviour
 
     public EnemyType mType;//敌人类型
 
+    // One generator for all enemies: two made at once from the clock would share a seed.
+    private static System.Random rand = new System.Random();
+
     private void Awake()
     {
         this.InitFSM();
@@ -58,14 +61,10 @@ public class EnemyControl : MonoBehaviour
     {
         fsm.Start(StateId.Run);
 
-        System.Random rand = new System.Random();
-
-        System.Random randSpeed = new System.Random();
-
         // Next's upper bound is exclusive, so heights are 35 to 47 and speeds are 3 or 4.
         int SpawnHeight = rand.Next(35, 48);
 
-        int MyspawnSpeed = randSpeed.Next(3, 5);
+        int MyspawnSpeed = rand.Next(3, 5);
 
         this.Speed = MyspawnSpeed;
 
