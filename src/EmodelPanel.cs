@@ -47,7 +47,7 @@ public class EmodelPanel : BasePanel
         PlayerPrefs.SetInt("Endless", 1);
         PlayerPrefs.SetInt("level", 3);
         PlayerPrefs.SetInt("maxLevel", max);
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
         UIManager.Instance.Destory();
         UIManager.Instance.PushPanel(UIPanelType.LoadPanel);
         GameRoot.OpenLoadSceneHelper();

@@ -304,7 +304,7 @@ public class EnemyControl : MonoBehaviour
                 default:
                     break;
             }
-            RoleEventManagerText.GlobalSingleton().NotifyEvent(2, a);
+            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_UpdateScore, a);
         }
     }
 
@@ -335,7 +335,7 @@ public class EnemyControl : MonoBehaviour
             }
             // Touching the player reports damage 1, or 3 for hard enemies, then returns this
             // object to the pool with full Hp.
-            RoleEventManagerText.GlobalSingleton().NotifyEvent(0, attack);
+            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_Attack, attack);
 
             pool.instance.Return(base.gameObject);
             this.Hp = this.MaxHp;

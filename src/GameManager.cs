@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour {
         {
             level = 3;
         }
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(4, level);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_UpdateWave, level);
 
     }
     /// <summary>
@@ -103,8 +103,8 @@ public class GameManager : MonoBehaviour {
     {
         enemy = GameObject.FindGameObjectsWithTag("enemy");
         // With no object tagged "enemy" left, normal mode settles the level, while endless mode
-        // raises event 5 and returns to Run. A state already asked for this frame, such as the
-        // defeat from the last enemy's hit, is kept.
+        // raises RET_AddWave and returns to Run. A state already asked for this frame, such as
+        // the defeat from the last enemy's hit, is kept.
         if (enemy.Length == 0 && StateMechine.GetSingle().mNextState == null)
         {
             if (Endless == 0)
@@ -113,7 +113,7 @@ public class GameManager : MonoBehaviour {
             }
             else
             {
-                RoleEventManagerText.GlobalSingleton().NotifyEvent(5, 1);
+                RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_AddWave, 1);
                 this.stateUpdate(true);
             }
         }
@@ -123,15 +123,15 @@ public class GameManager : MonoBehaviour {
     {
         GameObject temp = Instantiate(winUI) as GameObject;
         temp.transform.SetParent(Uitransform, false);
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
     }
 
     public void SetSettleOver()
     {
         GameObject temp = Instantiate(deathUI) as GameObject;
         temp.transform.SetParent(Uitransform,false);
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(8, 1);
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_SetSettleOver, 1);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
     }
 
 }

@@ -38,7 +38,7 @@ public class MenuPanel : BasePanel
     {
         UIManager.Instance.Destory();
         GameRoot.OpenLoadSceneHelper();
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
         UIManager.Instance.PushPanel(UIPanelType.LoadPanel);
         LoadScenceHelper.instance.LoadNextScence("newgame");
     }

@@ -86,7 +86,7 @@ public class NmodelPanel : BasePanel
         PlayerPrefs.SetInt("level1", Leve1pass);
         PlayerPrefs.SetInt("level2", Leve2pass);
         PlayerPrefs.SetInt("level3", Leve3pass);
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
         // The stack is emptied before the load panel is pushed, so only the load panel stays up
         // during the load.
         UIManager.Instance.Destory();

@@ -27,8 +27,8 @@ public class PausePanel : BasePanel
 
     public override void Return()//从暂停界面退出（结束本次战斗）
     {
-        // Event 9 fires before the base Return runs; then the menu scene loads.
-        RoleEventManagerText.GlobalSingleton().NotifyEvent(9, 1);
+        // The gold is saved before the base Return runs; then the menu scene loads.
+        RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
         base.Return();
         LoadScenceHelper.instance.LoadNextScence("Scence0");
 

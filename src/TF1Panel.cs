@@ -22,10 +22,10 @@ public class TF1Panel : BasePanel
         button  = GetComponentInChildren<UIButton>();
         prefeb = PlayerPrefs.GetString("tf1");
         prefeb = Init(prefeb, skilltree, button);
-        // Handlers for events 11 and 12 set GoldEnough; they are registered on every entry and
+        // The gold-answer handlers set GoldEnough; they are registered on every entry and
         // removed on exit.
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle(11, NoEnough);
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle(12, IsEnough);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_NotEnough, NoEnough);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_IsEnough, IsEnough);
     }
     public override void OnPause()
     {
@@ -40,8 +40,8 @@ public class TF1Panel : BasePanel
         // Whatever EndInit returns is saved under "tf1".
         prefeb = EndInit(prefeb, skilltree, button);
         PlayerPrefs.SetString("tf1", prefeb);
-        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(11, NoEnough);
-        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(12, IsEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_NotEnough, NoEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_IsEnough, IsEnough);
         this.gameObject.SetActive(false);
     }
 

@@ -25,8 +25,8 @@ public class TF2Panel : BasePanel {
         prefeb = PlayerPrefs.GetString("tf2");
         prefeb = Init(prefeb, skilltree, button);
 
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle(11, NoEnough);
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle(12, IsEnough);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_NotEnough, NoEnough);
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_IsEnough, IsEnough);
     }
 
     public override void OnPause()
@@ -44,8 +44,8 @@ public class TF2Panel : BasePanel {
         // The state is rebuilt from the toggles before saving, so changes made while open persist.
         prefeb = EndInit(prefeb, skilltree, button);
         PlayerPrefs.SetString("tf2", prefeb);
-        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(11, NoEnough);
-        RoleEventManagerText.GlobalSingleton().UnRegisterHandler(12, IsEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_NotEnough, NoEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_IsEnough, IsEnough);
 
         gameObject.SetActive(false);
     }
