@@ -64,9 +64,7 @@ public class EnemyControl : MonoBehaviour
         // Next's upper bound is exclusive, so heights are 35 to 47 and speeds are 3 or 4.
         int SpawnHeight = rand.Next(35, 48);
 
-        int MyspawnSpeed = rand.Next(3, 5);
-
-        this.Speed = MyspawnSpeed;
+        this.Speed = rand.Next(3, 5);
 
         // DeadingConplete ramps alpha up from here, so it must restart at 0 on each spawn.
         this.alpha = 0;

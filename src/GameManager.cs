@@ -121,14 +121,14 @@ public class GameManager : MonoBehaviour {
 
     public void SetSettle()
     {
-        GameObject temp = Instantiate(winUI) as GameObject;
+        GameObject temp = Instantiate(winUI);
         temp.transform.SetParent(Uitransform, false);
         RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
     }
 
     public void SetSettleOver()
     {
-        GameObject temp = Instantiate(deathUI) as GameObject;
+        GameObject temp = Instantiate(deathUI);
         temp.transform.SetParent(Uitransform,false);
         RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_SetSettleOver, 1);
         RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);

@@ -14,8 +14,7 @@ public class MainPanel : BasePanel
 
     public void PushPausePanel()
     {
-        UIPanelType type = UIPanelType.PausePanel;
-        UIManager.Instance.PushPanel(type);
+        UIManager.Instance.PushPanel(UIPanelType.PausePanel);
     }
 
 

@@ -115,7 +115,6 @@ public class PlayerControl : MonoBehaviour
             //ScreenPointToRay: 鼠标/触屏点击点(屏幕位置为二维坐标)到摄像机的一条射线
             Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
             RaycastHit hit;
-            hit = new RaycastHit();
             if (Physics.Raycast(ray, out hit))
             {
                 if (hit.collider.tag == "enemy") //碰撞检测tag
@@ -134,8 +133,7 @@ public class PlayerControl : MonoBehaviour
                     else
                     {
                         eControl.IsCatch = true;
-                        Vector3 mouseStart = Input.GetTouch(0).position;
-                        mouseStartPos = new Vector2(mouseStart.x, mouseStart.y);
+                        mouseStartPos = Input.GetTouch(0).position;
                     }
 
 
@@ -149,7 +147,7 @@ public class PlayerControl : MonoBehaviour
                 } //二代技能鸡哥发射
                 else if (hit.collider.tag == "Player" && JGActive == true)
                 {
-                    GameObject prefab = pool.instance.Get(JG.name, JG.transform.position, JG.transform.rotation);
+                    pool.instance.Get(JG.name, JG.transform.position, JG.transform.rotation);
                     JGStart = true;
                     GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255, 255);
                 } 
@@ -158,8 +156,7 @@ public class PlayerControl : MonoBehaviour
         //检测滑动结束点
         if (Input.GetTouch(0).phase == TouchPhase.Ended && eControl != null)
         {
-            Vector3 mouseEnd = Input.GetTouch(0).position;
-            mouseEndPos = new Vector2(mouseEnd.x, mouseEnd.y);
+            mouseEndPos = Input.GetTouch(0).position;
             float directionVertical = mouseEndPos.y - mouseStartPos.y;
             //y轴正方向，攻击方式与区分
             if (directionVertical > 50)

@@ -78,8 +78,7 @@ public class StateMechine
         /// </summary>
         public void ChangeState(StateType vartype)
         {
-            state tmpState = GetStateForName(vartype);
-            mNextState = tmpState;
+            mNextState = GetStateForName(vartype);
             mLastState = mCurrentState;
         }
         /// <summary>

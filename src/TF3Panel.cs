@@ -27,8 +27,8 @@ public class TF3Panel : BasePanel {
         prefeb = Init(prefeb, skilltree, button);//获取ui界面天赋树的相关数据
         // Gold checks are answered through these two events, which set GoldEnough before
         // GoldIfEnough reads it.
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_NotEnough, new EventFuntion<object>(NoEnough));//接受信息，金币观察者模式
-        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_IsEnough, new EventFuntion<object>(IsEnough));
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_NotEnough, NoEnough);//接受信息，金币观察者模式
+        RoleEventManagerText.GlobalSingleton().RegisterMessageHandle((int)RoleEventType.RET_IsEnough, IsEnough);
     }
 
     public override void OnPause()
@@ -47,8 +47,8 @@ public class TF3Panel : BasePanel {
         // without OnExit.
         prefeb = EndInit(prefeb, skilltree, button);//保存天赋树控件自身数据
         PlayerPrefs.SetString("tf3", prefeb);
-        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_NotEnough, new EventFuntion<object>(NoEnough));
-        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_IsEnough, new EventFuntion<object>(IsEnough));
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_NotEnough, NoEnough);
+        RoleEventManagerText.GlobalSingleton().UnRegisterHandler((int)RoleEventType.RET_IsEnough, IsEnough);
 
         gameObject.SetActive(false);
     }

@@ -206,7 +206,6 @@ public class UIManager//管理每个面板
     /// </summary>
     public string GetDescribe(SkillType type)
     {
-        string Describe = SkillDecDic.TryGet(type);
-        return Describe;
+        return SkillDecDic.TryGet(type);
     }
 }

@@ -13,9 +13,7 @@ public class UIPanelInfo:ISerializationCallbackReceiver
     public void OnAfterDeserialize()
     {
         // Throws if the string is not an enum member name; the match is case-sensitive.
-        UIPanelType enumtype = (UIPanelType)Enum.Parse(typeof(UIPanelType),planeTypeString);
-
-        this.planeType = enumtype;
+        this.planeType = (UIPanelType)Enum.Parse(typeof(UIPanelType),planeTypeString);
     }
 
     public void OnBeforeSerialize()

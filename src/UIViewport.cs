@@ -19,7 +19,7 @@ public class UIViewport : MonoBehaviour
             Vector3 vector2 = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
             // Screen y grows upward, so bottomRight gives the rect's y. topLeft must sit left of
             // and above bottomRight, or the width and height go negative.
-            Rect rect = new Rect(vector.x / ((float) Screen.width), vector2.y / ((float) Screen.height), (vector2.x - vector.x) / ((float) Screen.width), (vector.y - vector2.y) / ((float) Screen.height));
+            Rect rect = new Rect(vector.x / Screen.width, vector2.y / Screen.height, (vector2.x - vector.x) / Screen.width, (vector.y - vector2.y) / Screen.height);
             // Scaling by rect height keeps world units the same size as on full screen: markers
             // spanning half the screen with fullSize 1 give 0.5.
             float b = this.fullSize * rect.height;

@@ -33,7 +33,7 @@ public class pool : MonoBehaviour
         if (dic.ContainsKey(key) && dic[key].Count > 0)
         {
             ArrayList arr = dic[key];
-            GameObject go = (GameObject)(arr[0]);
+            GameObject go = (GameObject)arr[0];
             arr.RemoveAt(0);
             go.SetActive(true);
             go.transform.position = position;
@@ -41,11 +41,9 @@ public class pool : MonoBehaviour
              return go;
         }
 
-        GameObject prefab;
          // With nothing parked, the same name is loaded from Resources, so type must also be a
          // Resources path.
-         prefab = (GameObject)Instantiate(Resources.Load(type), position, rotation);
-        return prefab;
+        return (GameObject)Instantiate(Resources.Load(type), position, rotation);
     }
 
     public GameObject Return(GameObject go)
