@@ -18,7 +18,7 @@ public class BatteryScript : PropControl
     void Update()
     {
         ///cd设定
-        if (Disable())
+        if (CanShoot())
         {
             Shot();
         }
@@ -65,17 +65,17 @@ public class BatteryScript : PropControl
         cdtime = 10f;
     }
 
-    public override bool Disable()
+    public override bool CanShoot()
     {
-        return base.Disable();
+        return base.CanShoot();
     }
 
     /// <summary>
     /// 进行强化设置
     /// </summary>
-    public override void Function()
+    public override void ApplyUpgrades()
     {
-        base.Function();
+        base.ApplyUpgrades();
         Grade = PlayerPrefs.GetString("tf3");
         char[] charArray = Grade.ToCharArray();
         for (int i = 0; i < charArray.Length; i++)

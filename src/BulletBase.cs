@@ -17,7 +17,7 @@ public class BulletBase : MonoBehaviour
         }
     }
     //强化数值加成手动实现
-    public virtual void Model()
+    public virtual void ApplyUpgrades()
     {
 
     }
@@ -25,7 +25,7 @@ public class BulletBase : MonoBehaviour
     /// <summary>
     /// 缓存池销毁子弹!!!!很重要
     /// </summary>
-    public void Destorybullet()
+    public void DestroyBullet()
     {
         // Bullets go back to the pool, not Destroy, so reused bullets run OnEnable again and keep
         // any field changed earlier.
@@ -41,7 +41,7 @@ public class BulletBase : MonoBehaviour
     {
 
         Enemy.GetComponent<EnemyControl>().Damage(0, power);
-        Destorybullet();
+        DestroyBullet();
     }
 
     /// <summary>

@@ -15,13 +15,13 @@ public class JgScript : BulletBase
         // Bullets past x = 10 go back to the pool, since they leave the play area going right.
         if (transform.position.x > 10)
         {
-            Destorybullet();
+            DestroyBullet();
         }
     }
 
-    public override void Model()
+    public override void ApplyUpgrades()
     {
-        base.Model();
+        base.ApplyUpgrades();
     }
     /// <summary>
     /// 鸡哥

@@ -36,7 +36,7 @@ public class PropControl : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        Function();
+        ApplyUpgrades();
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public class PropControl : MonoBehaviour
     /// 攻击条件
     /// </summary>
     /// <returns></returns>
-    public virtual bool Disable()
+    public virtual bool CanShoot()
     {
         if (!cd)
         {
@@ -91,7 +91,7 @@ public class PropControl : MonoBehaviour
     }
 
     //强化实现
-    public virtual void Function()
+    public virtual void ApplyUpgrades()
     {
 
     }
@@ -124,11 +124,11 @@ public class PropControl : MonoBehaviour
         if (spwantime >= interval)
         {
             cd = true;
-            GetEnmeys();
+            GetEnemies();
         }
     }
 
-    protected void GetEnmeys()
+    protected void GetEnemies()
     {
         //获得*场上存活*的敌人数组
         enemys = GameObject.FindGameObjectsWithTag("enemy");

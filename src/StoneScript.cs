@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class StoneScript : PropControl
 {
-    private bool gudiance;//修改描述不适用*子弹有制导效果*
+    private bool guidance;//修改描述不适用*子弹有制导效果*
     void Start()
     {
         Init();
@@ -12,7 +12,7 @@ public class StoneScript : PropControl
     void Update()
     {
         CdRun();
-        if (Disable())
+        if (CanShoot())
         {
             Shot();
         } 
@@ -29,17 +29,17 @@ public class StoneScript : PropControl
         base.Init();
     }
 
-    public override bool Disable()
+    public override bool CanShoot()
     {
-        return base.Disable();
+        return base.CanShoot();
     }
 
     /// <summary>
     /// 进行强化设置
     /// </summary>
-    public override void Function()
+    public override void ApplyUpgrades()
     {
-        base.Function();
+        base.ApplyUpgrades();
         Grade = PlayerPrefs.GetString("tf2");
         char[] charArray = Grade.ToCharArray();
         for (int i = 0; i < charArray.Length; i++)
@@ -59,7 +59,7 @@ public class StoneScript : PropControl
                     case 5: break;
                     case 6: DoubleShot(); break;
                     // Slot 7 allows firing at any enemy and widens the range from 8 to 15.
-                    case 7: gudiance = true;distance = 15f;  break;
+                    case 7: guidance = true;distance = 15f;  break;
                     case 8: ReduceCD(1); break;
                 }
             }
@@ -88,7 +88,7 @@ public class StoneScript : PropControl
     /// </summary>
     public bool IsNormalEnemy(GameObject enemy)
     {
-        if (gudiance)
+        if (guidance)
         {
             return true;
         }

@@ -18,16 +18,16 @@ public class bullet2script : BulletBase
         power = 2;
         distance = 8f;
         //数据传入 强化生效
-        Model();
+        ApplyUpgrades();
         //销毁时间
-        StartCoroutine(Destorygo());
+        StartCoroutine(DestroyLater());
     }
 
-    IEnumerator Destorygo()
+    IEnumerator DestroyLater()
     {
         // Tracking bullets go back after 1.5 seconds, hit or not.
         yield return new WaitForSeconds(1.5f);
-        Destorybullet();
+        DestroyBullet();
     }
 
     void Update()
@@ -48,9 +48,9 @@ public class bullet2script : BulletBase
             }
         }
     }
-    public override void Model()
+    public override void ApplyUpgrades()
     {
-        base.Model();
+        base.ApplyUpgrades();
         string grade = PlayerPrefs.GetString("tf2");
         char[] charArray = grade.ToCharArray();
         for (int i = 0; i < charArray.Length; i++)
@@ -88,13 +88,13 @@ public class bullet2script : BulletBase
     /// <param name="Enemy"></param>
     private void Deceleration(GameObject Enemy)
     {
-        EnemyControl sc1 = Enemy.GetComponent<EnemyControl>();
-        SpriteRenderer sr1 = Enemy.GetComponent<SpriteRenderer>();
+        EnemyControl control = Enemy.GetComponent<EnemyControl>();
+        SpriteRenderer sprite = Enemy.GetComponent<SpriteRenderer>();
         // With no slow upgrade dec is 0 and speed is unchanged.
-        sc1.Speed -= dec;
+        control.Speed -= dec;
         if (dec > 0)
         {
-            sr1.color = new Color(0f, sr1.color.g, sr1.color.b, sr1.color.a);
+            sprite.color = new Color(0f, sprite.color.g, sprite.color.b, sprite.color.a);
             // A slowing bullet loses its damage, so base.Effect after this hits for 0.
             power = 0;
         }

@@ -8,7 +8,7 @@ public class bulletscript : BulletBase
     {
         Speed = 10;
         power = 2;
-        Model();
+        ApplyUpgrades();
     }
 
     void Update()
@@ -16,16 +16,16 @@ public class bulletscript : BulletBase
         transform.Translate(Vector3.right * Speed * Time.deltaTime);
         if (transform.position.x > 10)
         {
-            Destorybullet();
+            DestroyBullet();
         }
     }
 
     /// <summary>
     /// 强化
     /// </summary>
-    public override void Model()
+    public override void ApplyUpgrades()
     {
-        base.Model();
+        base.ApplyUpgrades();
         string grade = PlayerPrefs.GetString("tf3");
         char[] charArray = grade.ToCharArray();
         for (int i = 0; i < charArray.Length; i++)
