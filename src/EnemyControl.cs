@@ -66,7 +66,7 @@ public class EnemyControl : MonoBehaviour
 
         this.Speed = rand.Next(3, 5);
 
-        // DeadingConplete ramps alpha up from here, so it must restart at 0 on each spawn.
+        // DyingComplete ramps alpha up from here, so it must restart at 0 on each spawn.
         this.alpha = 0;
 
         base.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 1f);
@@ -124,9 +124,9 @@ public class EnemyControl : MonoBehaviour
         enemyFlyState.AddTransition(Transition.IsDead, StateId.Death);
 
 
-        EnemyCatchState enmeyCatchState = new EnemyCatchState(base.gameObject);
-        enmeyCatchState.AddTransition(Transition.OutCatch, StateId.Run);
-        enmeyCatchState.AddTransition(Transition.Tofly, StateId.Fly);
+        EnemyCatchState enemyCatchState = new EnemyCatchState(base.gameObject);
+        enemyCatchState.AddTransition(Transition.OutCatch, StateId.Run);
+        enemyCatchState.AddTransition(Transition.Tofly, StateId.Fly);
 
         EnemyDeathState enemyDeadState = new EnemyDeathState(base.gameObject);
         enemyDeadState.AddTransition(Transition.IsLive, StateId.Run);
@@ -134,7 +134,7 @@ public class EnemyControl : MonoBehaviour
 
 
         this.fsm.AddState(enemyRunState);
-        this.fsm.AddState(enmeyCatchState);
+        this.fsm.AddState(enemyCatchState);
         this.fsm.AddState(enemyDeadState);
         this.fsm.AddState(enemyFlyState);
     }
@@ -223,7 +223,7 @@ public class EnemyControl : MonoBehaviour
     /// 怪物死亡判断
     /// </summary>
     /// <returns></returns>
-    public bool EnemyDeading()
+    public bool EnemyDying()
     {
 
         // Fading waits until the body is back at ground height, then freezes it there.
@@ -231,12 +231,12 @@ public class EnemyControl : MonoBehaviour
         {
             this.rb.isKinematic = true;
 
-            return this.DeadingConplete();
+            return this.DyingComplete();
         }
         return false;
     }
     //怪物死亡
-    public bool DeadingConplete()
+    public bool DyingComplete()
     {
 
         if (this.alpha < 1)
@@ -285,24 +285,24 @@ public class EnemyControl : MonoBehaviour
         }
         if (this.Hp < 0)
         {
-            int a = 1;
+            int points = 1;
 
             // Points by type: easy 1, normal 2, hard 3; any other type sends 1.
             switch (this.mType)
             {
                 case EnemyType.easy:
-                    a = 1;
+                    points = 1;
                     break;
                 case EnemyType.normal:
-                    a = 2;
+                    points = 2;
                     break;
                 case EnemyType.hard:
-                    a = 3;
+                    points = 3;
                     break;
                 default:
                     break;
             }
-            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_UpdateScore, a);
+            RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_UpdateScore, points);
         }
     }
 

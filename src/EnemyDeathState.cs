@@ -46,8 +46,8 @@ public class EnemyDeathState : FSMState
     /// </summary>
     private void CheckTransition()
     {
-        // Leaves the death state when EnemyDeading returns true, which sends it back to the pool.
-        if (mControl.EnemyDeading())
+        // Leaves the death state when EnemyDying returns true, which sends it back to the pool.
+        if (mControl.EnemyDying())
         {
             fsm.PerformTransition(Transition.IsLive);
         }

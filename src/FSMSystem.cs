@@ -39,7 +39,7 @@ public class FSMSystem
     /// <summary>
     /// 删除状态
     /// </summary>
-    public void DeletState(FSMState state)
+    public void DeleteState(FSMState state)
     {
         if (state == null)
         {

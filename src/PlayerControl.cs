@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlayerControl : MonoBehaviour
 {
-    private GameObject perfeb;//从鼠标射线获得的物体预制件
+    private GameObject hitObject;//从鼠标射线获得的物体预制件
     private EnemyControl eControl;//敌人控制脚本
 
     Vector2 mouseStartPos;//滑动起始点
@@ -119,8 +119,8 @@ public class PlayerControl : MonoBehaviour
             {
                 if (hit.collider.tag == "enemy") //碰撞检测tag
                 {
-                    perfeb = hit.collider.gameObject;
-                    eControl = perfeb.GetComponent<EnemyControl>();
+                    hitObject = hit.collider.gameObject;
+                    eControl = hitObject.GetComponent<EnemyControl>();
                     // Hard enemies are not caught; a tap does 0.2 damage straight away and only
                     // the swipe's start is kept.
                     if (eControl.mType == EnemyType.hard)
@@ -141,8 +141,8 @@ public class PlayerControl : MonoBehaviour
                 //攻击产生子弹
                 else if (hit.collider.name == "Weapon")
                 {
-                    perfeb = hit.collider.gameObject;
-                    BatteryScript batterySc = perfeb.GetComponent<BatteryScript>();
+                    hitObject = hit.collider.gameObject;
+                    BatteryScript batterySc = hitObject.GetComponent<BatteryScript>();
                     batterySc.InputShotAll();
                 } //二代技能鸡哥发射
                 else if (hit.collider.tag == "Player" && JGActive == true)

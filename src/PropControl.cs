@@ -13,7 +13,7 @@ public class PropControl : MonoBehaviour
     public GameObject bullet;//子弹
     protected Animator anim;//动画器
     protected AudioSource shotaudio;//开火声
-    private float spwantime;//经过时间
+    private float elapsed;//经过时间
 
     public GameObject[] enemys;
 
@@ -27,7 +27,7 @@ public class PropControl : MonoBehaviour
         anim = GetComponent<Animator>();
         shotaudio = GetComponent<AudioSource>();
         // The timer starts full, so a turret can fire as soon as an enemy comes in range.
-        spwantime = interval;//进入战场就开始cd
+        elapsed = interval;//进入战场就开始cd
         btlist = GameObject.Find("Bullet").transform;
         Dble = false;
 
@@ -46,7 +46,7 @@ public class PropControl : MonoBehaviour
     {
         // cd is cleared here and only set again by CdRun once interval has passed.
         cd = false;
-        spwantime = 0;
+        elapsed = 0;
         anim.SetInteger("Input", 1);
         shotaudio.Play();
         StartCoroutine(fireover(delay));
@@ -118,10 +118,10 @@ public class PropControl : MonoBehaviour
     /// </summary>
     protected void CdRun()
     {
-        spwantime += Time.deltaTime;
+        elapsed += Time.deltaTime;
         // Each frame past the interval scans for enemies again, so a turret that was ready but
         // empty waits for the next enemy in range.
-        if (spwantime >= interval)
+        if (elapsed >= interval)
         {
             cd = true;
             GetEnemies();
