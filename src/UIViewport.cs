@@ -15,21 +15,21 @@ public class UIViewport : MonoBehaviour
     {
         if ((topLeft != null) && (bottomRight != null))
         {
-            Vector3 vector = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
-            Vector3 vector2 = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
+            Vector3 topLeftPoint = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
+            Vector3 bottomRightPoint = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
             // Screen y grows upward, so bottomRight gives the rect's y. topLeft must sit left of
             // and above bottomRight, or the width and height go negative.
-            Rect rect = new Rect(vector.x / Screen.width, vector2.y / Screen.height, (vector2.x - vector.x) / Screen.width, (vector.y - vector2.y) / Screen.height);
+            Rect rect = new Rect(topLeftPoint.x / Screen.width, bottomRightPoint.y / Screen.height, (bottomRightPoint.x - topLeftPoint.x) / Screen.width, (topLeftPoint.y - bottomRightPoint.y) / Screen.height);
             // Scaling by rect height keeps world units the same size as on full screen: markers
             // spanning half the screen with fullSize 1 give 0.5.
-            float b = this.fullSize * rect.height;
+            float size = this.fullSize * rect.height;
             if (rect != this.mCam.rect)
             {
                 this.mCam.rect = rect;
             }
-            if (this.mCam.orthographicSize != b)
+            if (this.mCam.orthographicSize != size)
             {
-                this.mCam.orthographicSize = b;
+                this.mCam.orthographicSize = size;
             }
         }
     }

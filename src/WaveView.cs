@@ -11,9 +11,9 @@ public class WaveView : MonoBehaviour {
         
     }
 
-    public void UpdateWave(int score)
+    public void UpdateWave(int wave)
     {
-        WaveText.text = score.ToString();
+        WaveText.text = wave.ToString();
     }
 
     public void UpdateSettle(int easy, int normal,int hard)
