@@ -34,7 +34,7 @@ public class BasePanel : MonoBehaviour
         pool.instance.Destroy();
         StateMechine.GetSingle().Resume();
         RoleEventManagerText.GlobalSingleton().UnRegisterAllMessageHandle();
-        UIManager.Instance.Destory();
+        UIManager.Instance.Destroy();
         GameRoot.OpenLoadSceneHelper();
         UIManager.Instance.PushPanel(UIPanelType.LoadPanel);
     }
@@ -68,18 +68,18 @@ public class BasePanel : MonoBehaviour
     /// Reads one character per talent, where '0' means locked and any other character means
     /// unlocked.
     /// </summary>
-    public string Init(string prefeb, UIToggle[] skilltree, UIButton button)
+    public string Init(string talents, UIToggle[] skilltree, UIButton button)
     {
-        if (prefeb == null)
+        if (talents == null)
         {
-            prefeb = string.Empty;
+            talents = string.Empty;
         }
-        char[] prefebSplit = prefeb.ToCharArray();
+        char[] talentChars = talents.ToCharArray();
         // Loops over the string length, not the tree length, so a saved string longer than the
         // tree would overrun it.
-        for (int i = 0; i < prefeb.Length; i++)
+        for (int i = 0; i < talents.Length; i++)
         {
-            if (prefebSplit[i] == '0')
+            if (talentChars[i] == '0')
             {
                 skilltree[i].GetComponent<Item>().activation = false;
             }
@@ -92,35 +92,35 @@ public class BasePanel : MonoBehaviour
         // Then refreshes the button for the selected talent, since the loop leaves it showing the
         // last one.
         IsActivation(index, skilltree, button);
-        return prefeb;
+        return talents;
     }
 
     /// <summary>
     /// Builds one '0' or '1' per toggle in tree order; for example, unlocking only the first two of
     /// nine gives "110000000".
     /// </summary>
-    public string EndInit(string prefeb, UIToggle[] skilltree, UIButton button)
+    public string EndInit(string talents, UIToggle[] skilltree, UIButton button)
     {
-        prefeb = string.Empty;
+        talents = string.Empty;
         for (int i = 0; i < skilltree.Length; i++)
         {
             if (skilltree[i].GetComponent<Item>().activation)
             {
-                prefeb += "1";
+                talents += "1";
             }
             else
             {
-                prefeb += "0";
+                talents += "0";
             }
         }
-        return prefeb;
+        return talents;
     }
 
     /// <summary>
     /// Tree layout: 0 to 1 to 2 is a chain, 2 leads to 3 or 8, 3 leads to 4 or 5, and 8 leads to 6
     /// or 7.
     /// </summary>
-    public bool IsLevelBeup(int index, UIToggle[] skilltree, UIButton button)//判断是否满足升级条件
+    public bool CanLevelUp(int index, UIToggle[] skilltree, UIButton button)//判断是否满足升级条件
     {
         // Index 0 has no prerequisite and only needs gold.
         if (index < 3 && index > 0)

@@ -48,7 +48,7 @@ public class EmodelPanel : BasePanel
         PlayerPrefs.SetInt("level", 3);
         PlayerPrefs.SetInt("maxLevel", max);
         RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
-        UIManager.Instance.Destory();
+        UIManager.Instance.Destroy();
         UIManager.Instance.PushPanel(UIPanelType.LoadPanel);
         GameRoot.OpenLoadSceneHelper();
         LoadScenceHelper.instance.LoadNextScence("Scence1");
@@ -60,12 +60,12 @@ public class EmodelPanel : BasePanel
     /// and any other index gives 5 and stops. The last match wins, so "110100000" gives 4. Null or
     /// no '1' gives 0.
     /// </summary>
-    private int GetLevel(string prefeb)//获得兵种等级
+    private int GetLevel(string talents)//获得兵种等级
     {
         int TFlevel = 0;
-        if(prefeb == null) return 0;
-        char[] s = prefeb.ToCharArray();
-        for (int i = 0; i < prefeb.Length; i++)
+        if(talents == null) return 0;
+        char[] s = talents.ToCharArray();
+        for (int i = 0; i < talents.Length; i++)
         {
             if (s[i] == '1')
             {

@@ -36,7 +36,7 @@ public class MenuPanel : BasePanel
     /// </summary>
     public void ReturnMain()
     {
-        UIManager.Instance.Destory();
+        UIManager.Instance.Destroy();
         GameRoot.OpenLoadSceneHelper();
         RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
         UIManager.Instance.PushPanel(UIPanelType.LoadPanel);

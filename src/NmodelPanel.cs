@@ -89,7 +89,7 @@ public class NmodelPanel : BasePanel
         RoleEventManagerText.GlobalSingleton().NotifyEvent((int)RoleEventType.RET_GoldSettleOver, 1);
         // The stack is emptied before the load panel is pushed, so only the load panel stays up
         // during the load.
-        UIManager.Instance.Destory();
+        UIManager.Instance.Destroy();
         GameRoot.OpenLoadSceneHelper();
         UIManager.Instance.PushPanel(UIPanelType.LoadPanel);
         LoadScenceHelper.instance.LoadNextScence("Scence1");

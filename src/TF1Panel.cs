@@ -81,8 +81,8 @@ public class TF1Panel : BasePanel
 
     public void Levelup()
     {
-        // Stops unless IsLevelBeup allows the purchase.
-        if (!IsLevelBeup(index, skilltree, button))
+        // Stops unless CanLevelUp allows the purchase.
+        if (!CanLevelUp(index, skilltree, button))
         {
             return;
         }

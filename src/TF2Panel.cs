@@ -80,7 +80,7 @@ public class TF2Panel : BasePanel {
 
     public void Levelup()
     {
-        if (!IsLevelBeup(index, skilltree, button))//如果等级不可以提升，那么不执行
+        if (!CanLevelUp(index, skilltree, button))//如果等级不可以提升，那么不执行
         {
             return;
         }

@@ -104,7 +104,7 @@ public class TF3Panel : BasePanel {
     public void Levelup()//点击天赋按钮获取前置天赋是否满足条件
     {
         // May raise the gold-check event, so GoldEnough can change during this call.
-        if (!IsLevelBeup(index, skilltree, button))
+        if (!CanLevelUp(index, skilltree, button))
         {
             return;
         }

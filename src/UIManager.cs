@@ -9,7 +9,7 @@ public class UIManager//管理每个面板
     //单例模式
     private static UIManager _instance;
 
-    private Dictionary<UIPanelType, string> planePathDic;//存储页面和页面对应路径
+    private Dictionary<UIPanelType, string> panelPathDic;//存储页面和页面对应路径
 
     private Dictionary<SkillType, string> SkillDecDic;//存储技能类型和描述
 
@@ -21,7 +21,7 @@ public class UIManager//管理每个面板
 
     private UIManager()//构造方法URL（页面名，页面路径）
     {
-        ParseUIPlaneTypejson();
+        ParseUIPanelTypeJson();
 
        
 
@@ -81,7 +81,7 @@ public class UIManager//管理每个面板
         //如果为空就把页面生成出来
         if (panel == null)
         {
-            string path = planePathDic.TryGet(type);//匹配页面和路径
+            string path = panelPathDic.TryGet(type);//匹配页面和路径
 
             // A type missing from the config gives a null path and Instantiate fails.
             GameObject go = Object.Instantiate(Resources.Load(path)) as GameObject;//生成页面
@@ -151,7 +151,7 @@ public class UIManager//管理每个面板
     }
 
     [System.Serializable]
-    private class UIPlaneTypeJson//用来对文件解析的类
+    private class UIPanelTypeJson//用来对文件解析的类
     {
         public List<UIPanelInfo> infoList;//有多少个ui面板
     }
@@ -159,19 +159,19 @@ public class UIManager//管理每个面板
     /// <summary>
     /// 根据配表解析每个ui面板，其实就是把配表中的属性传入
     /// </summary>
-    private void ParseUIPlaneTypejson()
+    private void ParseUIPanelTypeJson()
     {
-        planePathDic = new Dictionary<UIPanelType, string>();
+        panelPathDic = new Dictionary<UIPanelType, string>();
 
         SkillDecDic = new Dictionary<SkillType, string>();
 
         TextAsset UIPanelJson = Resources.Load<TextAsset>("UIPanelType");//读取ui面板配表
-        UIPlaneTypeJson UIPanelJsons = JsonUtility.FromJson<UIPlaneTypeJson>(UIPanelJson.text);
+        UIPanelTypeJson UIPanelJsons = JsonUtility.FromJson<UIPanelTypeJson>(UIPanelJson.text);
 
         foreach (UIPanelInfo item in UIPanelJsons.infoList)//UIpanelinfo里面存储的是路径
         {
             // Add throws if the config lists the same panel type twice.
-            planePathDic.Add(item.planeType, item.path);
+            panelPathDic.Add(item.panelType, item.path);
         }
 
         SkillDecDic.Add(SkillType.AttackUp, "优质火药\n\n\n大炮攻击力+1");
@@ -194,7 +194,7 @@ public class UIManager//管理每个面板
     /// <summary>
     /// 销毁时清空页面键值对
     /// </summary>
-    public void Destory()
+    public void Destroy()
     {
         // Throws if called before any push, because both collections are created lazily.
         StackPanel.Clear();

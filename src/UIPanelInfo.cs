@@ -6,14 +6,14 @@ using UnityEngine;
 public class UIPanelInfo:ISerializationCallbackReceiver
 {
     [NonSerialized]
-    public UIPanelType planeType;
+    public UIPanelType panelType;
     public string planeTypeString;
     public string path;
 
     public void OnAfterDeserialize()
     {
         // Throws if the string is not an enum member name; the match is case-sensitive.
-        this.planeType = (UIPanelType)Enum.Parse(typeof(UIPanelType),planeTypeString);
+        this.panelType = (UIPanelType)Enum.Parse(typeof(UIPanelType),planeTypeString);
     }
 
     public void OnBeforeSerialize()
