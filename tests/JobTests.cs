@@ -8,7 +8,7 @@ using Xunit;
 public class JobTests
 {
     [Fact]
-    public void J1_StartPlaysTheCloudsBackThenLoadsTheMenu_ExitQuits()
+    public void StartPlaysTheCloudsBackThenLoadsTheMenuAndExitQuits()
     {
         Play.Load("newgame");
         Game.Wait(3f);
@@ -28,7 +28,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_MenuSwapsTheModePanelsAndReturnSavesTheGold()
+    public void MenuSwapsTheModePanelsAndReturnSavesTheGold()
     {
         Play.Load("Scence0", () => PlayerPrefs.SetInt("Gold", 7));
         Assert.True(Play.Shown("NmodelPanel(Clone)"));
@@ -47,7 +47,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_LoadingScreenClimbsAPercentAFrameThenSwitches()
+    public void LoadingScreenClimbsAPercentAFrameThenSwitches()
     {
         Play.Load("Scence0");
         Game.Click("Level1");
@@ -64,7 +64,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_LevelButtonsShowTheSavedProgressAndEnterTheLevel()
+    public void LevelButtonsShowTheSavedProgressAndEnterTheLevel()
     {
         Play.Load("Scence0", () => PlayerPrefs.SetInt("level2", 2));
         Assert.Equal("button2", Play.Find<UISprite>("Level1").spriteName);
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_EndlessPanelShowsTheSavedLevelsAndEntersTheBattle()
+    public void EndlessPanelShowsTheSavedLevelsAndEntersTheBattle()
     {
         Play.Load("Scence0", () =>
         {
@@ -107,7 +107,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_ShopSellsATalentAndSavesThePageOnLeaving()
+    public void ShopSellsATalentAndSavesThePageOnLeaving()
     {
         Play.Load("Scence0", () => PlayerPrefs.SetInt("Gold", 50));
         Game.Click("ShopButton");
@@ -128,7 +128,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_HelpOpensOverTheMenuAndContinueReturns()
+    public void HelpOpensOverTheMenuAndContinueReturns()
     {
         Play.Load("Scence0");
         Game.Click("HelpButton");
@@ -139,7 +139,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_KillsAddGoldByTypeAndTheSaveEventWritesIt()
+    public void KillsAddGoldByTypeAndTheSaveEventWritesIt()
     {
         Play.Load("Scence0", () => PlayerPrefs.SetInt("Gold", 5));
         UILabel menuGold = Play.Find<UILabel>("Gold");
@@ -158,7 +158,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_VolumeSliderSetsTheMusicVolume()
+    public void VolumeSliderSetsTheMusicVolume()
     {
         Play.Load("Scence0");
         Game.Do("slide Volume 0.25");
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_BattleSpawnsForTwentySecondsThenWinsOrGoesToTheNextEndlessWave()
+    public void BattleSpawnsForTwentySecondsThenWinsOrGoesToTheNextEndlessWave()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 1));
         Assert.Equal("1", Play.Text("LevelLabel"));
@@ -186,7 +186,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_SpawnersKeepTheirWaveGatesAndSpeedUp()
+    public void SpawnersKeepTheirWaveGatesAndSpeedUp()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 2));
         Spwan easy = Play.Find<Spwan>("easypool");
@@ -214,7 +214,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_FlungEnemiesDieWhenSwipedDownOrFlyOnToTheCastleAndTheLevelEnds()
+    public void FlungEnemiesDieWhenSwipedDownOrFlyOnToTheCastleAndTheLevelEnds()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 2));
         // A tap on the empty sky leaves alone the enemy that an earlier tap caught and let go.
@@ -268,7 +268,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_TalentsShapeTheCastleAndTapsFireTheLaserAndTheVolley()
+    public void TalentsShapeTheCastleAndTapsFireTheLaserAndTheVolley()
     {
         Play.Load("Scence1", () =>
         {
@@ -295,7 +295,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_TheBatteryShootsAnEnemyInRangeOnlyInEndless()
+    public void TheBatteryShootsAnEnemyInRangeOnlyInEndless()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("Endless", 1));
         EnemyControl enemy = pool.instance.Get("EasyEnemy", new Vector3(1f, -3.5f, -1f), Quaternion.identity).GetComponent<EnemyControl>();
@@ -310,7 +310,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_PauseFreezesTimeContinueResumesReturnSavesAndGoesToTheMenu()
+    public void PauseFreezesTimeContinueResumesReturnSavesAndGoesToTheMenu()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("Gold", 3));
         Game.Click("PauseButton");
@@ -328,7 +328,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_WinningALevelOpensTheNextAndRestartPlaysAgain()
+    public void WinningALevelOpensTheNextAndRestartPlaysAgain()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("level", 1));
         Assert.True(Play.Until(() => Play.Shown("SettlePanel(Clone)"), 40f));
@@ -347,7 +347,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_DefeatFreezesTimeSavesTheBestWaveAndGoldThenReturnsOrRestarts()
+    public void DefeatFreezesTimeSavesTheBestWaveAndGoldThenReturnsOrRestarts()
     {
         Play.Load("Scence1", () => PlayerPrefs.SetInt("Endless", 1));
         RoleEventManagerText.GlobalSingleton().NotifyEvent(2, 6);
@@ -369,7 +369,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_ViewportFollowsItsMarkersOnTheSourceCamerasScreen()
+    public void ViewportFollowsItsMarkersOnTheSourceCamerasScreen()
     {
         Engine.AddScene("viewport", () =>
         {
