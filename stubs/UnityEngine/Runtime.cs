@@ -143,28 +143,18 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Nothing is animated here; the parameters that the scripts set are not read.
+    /// </summary>
     public class Animator : Behaviour
     {
-        private Dictionary<string, object> parameters;
-
-        public void SetBool(string name, bool value) { Set(name, value); }
-        public void SetInteger(string name, int value) { Set(name, value); }
-
-        private void Set(string name, object value)
-        {
-            if (parameters == null)
-            {
-                parameters = new Dictionary<string, object>();
-            }
-            parameters[name] = value;
-        }
+        public void SetBool(string name, bool value) { }
+        public void SetInteger(string name, int value) { }
     }
 
     public class AudioSource : Behaviour
     {
         private float level = 1f;
-
-        public bool isPlaying { get; private set; }
 
         /// <summary>
         /// Clamped to 0..1.
@@ -175,9 +165,11 @@ namespace UnityEngine
             set { level = Math.Clamp(value, 0f, 1f); }
         }
 
+        /// <summary>
+        /// No sound is played here.
+        /// </summary>
         public void Play()
         {
-            isPlaying = true;
         }
     }
 
